@@ -1,5 +1,5 @@
 using System.Collections.ObjectModel;
-namespace Models
+namespace rWallpaper.Models
 {
     public class Media : Com.NotificationObject
     {

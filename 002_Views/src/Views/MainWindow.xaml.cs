@@ -7,7 +7,7 @@ using System.Windows.Interop;
 using System.Drawing;
 
 
-namespace Views
+namespace rWallpaper.Views
 {
     /// <summary>
     /// MainWindow.xaml 的交互逻辑

@@ -2,7 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 
 
-namespace Win32Api
+namespace rWallpaper.Win32Api
 {
     class WindowsStyle
     {

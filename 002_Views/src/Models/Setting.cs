@@ -1,0 +1,62 @@
+using System;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Xml.Serialization;
+
+namespace rWallpaper.Models
+{
+    public class Setting : Com.NotificationObject
+    {
+        //设置文件
+        public static readonly string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "rWallpaper", "setting.xml");
+
+        //启动时最小化
+        private bool _isAutoMin;
+        public bool isAutoMin
+        {
+            set { _isAutoMin = value; RaisePropertyChanged("isAutoMin"); }
+            get { return _isAutoMin; }
+        }
+        //热键
+        private bool _isHotKey;
+        public bool isHotKey
+        {
+            set { _isHotKey = value; RaisePropertyChanged("isHotKey"); }
+            get { return _isHotKey; }
+        }
+
+        //播放列表、当前项和音量
+        public Media media { get; set; }
+
+        public Setting()
+        {
+            media = new Media { volumn = 0.5, playList = new ObservableCollection<string>() };
+        }
+
+        //保存设置
+        public void Save(string file)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            using (FileStream stream = File.Create(file))
+            {
+                new XmlSerializer(typeof(Setting)).Serialize(stream, this);
+            }
+        }
+
+        //读取设置，文件不存在或读不出时用默认设置
+        public static Setting Load(string file)
+        {
+            try
+            {
+                using (FileStream stream = File.OpenRead(file))
+                {
+                    return (Setting)new XmlSerializer(typeof(Setting)).Deserialize(stream);
+                }
+            }
+            catch (Exception)
+            {
+                return new Setting();
+            }
+        }
+    }
+}

@@ -1,0 +1,53 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Text;
+
+namespace rWallpaper.Win32Api
+{
+    //桌面：把窗口放到桌面图标后面
+    class Desktop
+    {
+        public delegate bool EnumWindowsProc(IntPtr hwnd, IntPtr lParam);
+        [DllImport("user32.dll", CharSet = CharSet.Unicode)]
+        public static extern IntPtr FindWindow(string className, string windowName);
+        [DllImport("user32.dll", CharSet = CharSet.Unicode)]
+        public static extern IntPtr FindWindowEx(IntPtr parent, IntPtr childAfter, string className, string windowName);
+        [DllImport("user32.dll")]
+        public static extern IntPtr SendMessageTimeout(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, int flags, int timeout, out IntPtr result);
+        [DllImport("user32.dll")]
+        public static extern bool EnumWindows(EnumWindowsProc proc, IntPtr lParam);
+        [DllImport("user32.dll")]
+        public static extern IntPtr SetParent(IntPtr child, IntPtr newParent);
+        [DllImport("user32.dll")]
+        public static extern bool MoveWindow(IntPtr hwnd, int x, int y, int width, int height, bool repaint);
+        [DllImport("user32.dll", CharSet = CharSet.Unicode)]
+        public static extern bool SystemParametersInfo(int action, int param, StringBuilder value, int winIni);
+        const int SPI_GETDESKWALLPAPER = 0x0073;
+        const int SPI_SETDESKWALLPAPER = 0x0014;
+
+        //让Progman在桌面图标后面生成WorkerW，并返回它
+        public static IntPtr GetWorkerW()
+        {
+            IntPtr result;
+            SendMessageTimeout(FindWindow("Progman", null), 0x052C, IntPtr.Zero, IntPtr.Zero, 0, 1000, out result);
+            IntPtr workerW = IntPtr.Zero;
+            EnumWindows((hwnd, lParam) =>
+            {
+                if (FindWindowEx(hwnd, IntPtr.Zero, "SHELLDLL_DefView", null) != IntPtr.Zero)
+                {
+                    workerW = FindWindowEx(IntPtr.Zero, hwnd, "WorkerW", null);
+                }
+                return true;
+            }, IntPtr.Zero);
+            return workerW;
+        }
+
+        //重新设置系统壁纸，让桌面恢复原来的样子
+        public static void RefreshWallpaper()
+        {
+            StringBuilder wallpaper = new StringBuilder(260);
+            SystemParametersInfo(SPI_GETDESKWALLPAPER, wallpaper.Capacity, wallpaper, 0);
+            SystemParametersInfo(SPI_SETDESKWALLPAPER, 0, wallpaper, 0);
+        }
+    }
+}
