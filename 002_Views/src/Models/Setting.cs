@@ -24,6 +24,41 @@ namespace rWallpaper.Models
             set { _isHotKey = value; RaisePropertyChanged("isHotKey"); }
             get { return _isHotKey; }
         }
+        //回收内存
+        private bool _isRecycleMemory;
+        public bool isRecycleMemory
+        {
+            set { _isRecycleMemory = value; RaisePropertyChanged("isRecycleMemory"); }
+            get { return _isRecycleMemory; }
+        }
+        //开机启动
+        private bool _isStartUp;
+        public bool isStartUp
+        {
+            set { _isStartUp = value; RaisePropertyChanged("isStartUp"); }
+            get { return _isStartUp; }
+        }
+        //随机播放
+        private bool _isRandomPlay;
+        public bool isRandomPlay
+        {
+            set { _isRandomPlay = value; RaisePropertyChanged("isRandomPlay"); }
+            get { return _isRandomPlay; }
+        }
+        //检测全屏
+        private bool _isDetectFullScreen;
+        public bool isDetectFullScreen
+        {
+            set { _isDetectFullScreen = value; RaisePropertyChanged("isDetectFullScreen"); }
+            get { return _isDetectFullScreen; }
+        }
+        //显示壁纸的屏幕
+        private int _multiScreenIndex;
+        public int multiScreenIndex
+        {
+            set { _multiScreenIndex = value; RaisePropertyChanged("multiScreenIndex"); }
+            get { return _multiScreenIndex; }
+        }
 
         //播放列表、当前项和音量
         public Media media { get; set; }

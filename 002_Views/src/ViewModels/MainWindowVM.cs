@@ -1,12 +1,17 @@
 using System;
 using System.ComponentModel;
+using System.Diagnostics;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Interop;
 using System.Windows.Media;
+using System.Windows.Threading;
+using Microsoft.Win32;
 using rWallpaper.Models;
 using rWallpaper.Win32Api;
+using Forms = System.Windows.Forms;
 
 namespace rWallpaper.ViewModels
 {
@@ -24,13 +29,21 @@ namespace rWallpaper.ViewModels
             }
         }
 
+        //屏幕列表：屏幕1，屏幕2……
+        public string[] screens { get; private set; }
+
         Window wallpaper;//桌面图标后面的壁纸窗口
+        IntPtr wallpaperHandle;
         MediaElement mediaElement;
         Com.Hotkey hotkey;
+        Random random = new Random();
+        bool isFullScreenPaused;//是检测全屏暂停的
+        int seconds;
 
         public MainWindowVM()
         {
             setting = Setting.Load(Setting.path);
+            screens = Forms.Screen.AllScreens.Select((screen, i) => "屏幕" + (i + 1)).ToArray();
         }
 
         //创建壁纸窗口，挂上主窗口的消息，开始播放
@@ -41,20 +54,20 @@ namespace rWallpaper.ViewModels
             mediaElement.SetBinding(MediaElement.VolumeProperty, new Binding("volumn") { Source = media });
             wallpaper = new Window { WindowStyle = WindowStyle.None, ResizeMode = ResizeMode.NoResize, ShowInTaskbar = false, Background = Brushes.Black, Content = mediaElement };
             wallpaper.Show();
-            IntPtr wallpaperHandle = new WindowInteropHelper(wallpaper).Handle;
+            wallpaperHandle = new WindowInteropHelper(wallpaper).Handle;
             WindowsStyle.ChangeStyle(wallpaperHandle, (int)WindowsStyle.Style.DisappearInAltTab);
             Desktop.SetParent(wallpaperHandle, Desktop.GetWorkerW());
-            System.Drawing.Rectangle screen = System.Windows.Forms.Screen.PrimaryScreen.Bounds;
-            System.Drawing.Rectangle all = System.Windows.Forms.SystemInformation.VirtualScreen;
-            Desktop.MoveWindow(wallpaperHandle, screen.X - all.X, screen.Y - all.Y, screen.Width, screen.Height, true);
 
             HwndSource.FromHwnd(handle).AddHook(WndProc);
             hotkey = new Com.Hotkey(handle);
-            setting.PropertyChanged += Setting_PropertyChanged;
-            if (setting.isHotKey)
+            foreach (string name in new[] { "multiScreenIndex", "isHotKey", "isStartUp" })
             {
-                hotkey.Register();
+                Apply(name);
             }
+            setting.PropertyChanged += Setting_PropertyChanged;
+            DispatcherTimer timer = new DispatcherTimer { Interval = TimeSpan.FromSeconds(1) };
+            timer.Tick += Timer_Tick;
+            timer.Start();
             if (media.playList.Count > 0)
             {
                 Play(Math.Max(media.current, 0));
@@ -64,18 +77,67 @@ namespace rWallpaper.ViewModels
         //设置改变时立即生效并保存
         void Setting_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == "isHotKey")
-            {
-                if (setting.isHotKey)
-                {
-                    hotkey.Register();
-                }
-                else
-                {
-                    hotkey.Unregister();
-                }
-            }
+            Apply(e.PropertyName);
             setting.Save(Setting.path);
+        }
+
+        //让设置生效
+        void Apply(string name)
+        {
+            switch (name)
+            {
+                case "multiScreenIndex":
+                    //铺满选定的屏幕，没有这个屏幕时用主屏幕
+                    Forms.Screen[] all = Forms.Screen.AllScreens;
+                    System.Drawing.Rectangle screen = (setting.multiScreenIndex < all.Length ? all[setting.multiScreenIndex] : Forms.Screen.PrimaryScreen).Bounds;
+                    System.Drawing.Rectangle desktop = Forms.SystemInformation.VirtualScreen;
+                    Desktop.MoveWindow(wallpaperHandle, screen.X - desktop.X, screen.Y - desktop.Y, screen.Width, screen.Height, true);
+                    break;
+                case "isHotKey":
+                    if (setting.isHotKey)
+                    {
+                        hotkey.Register();
+                    }
+                    else
+                    {
+                        hotkey.Unregister();
+                    }
+                    break;
+                case "isStartUp":
+                    RegistryKey run = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run");
+                    if (setting.isStartUp)
+                    {
+                        run.SetValue("rWallpaper", "\"" + Forms.Application.ExecutablePath + "\"");
+                    }
+                    else
+                    {
+                        run.DeleteValue("rWallpaper", false);
+                    }
+                    run.Close();
+                    break;
+            }
+        }
+
+        //每秒检测全屏，每分钟回收内存
+        void Timer_Tick(object sender, EventArgs e)
+        {
+            bool isFullScreen = setting.isDetectFullScreen && Desktop.IsFullScreen();
+            if (isFullScreen && media.status == 0)
+            {
+                Pause(null);
+                isFullScreenPaused = true;
+            }
+            else
+                if (!isFullScreen && isFullScreenPaused)
+                {
+                    isFullScreenPaused = false;
+                    Start(null);
+                }
+            if (setting.isRecycleMemory && ++seconds % 60 == 0)
+            {
+                GC.Collect();
+                Memory.SetProcessWorkingSetSize(Process.GetCurrentProcess().Handle, (IntPtr)(-1), (IntPtr)(-1));
+            }
         }
 
         //主窗口的消息：热键
@@ -124,7 +186,7 @@ namespace rWallpaper.ViewModels
             string[] files = { path };
             if (path == null)
             {
-                Microsoft.Win32.OpenFileDialog dialog = new Microsoft.Win32.OpenFileDialog { Multiselect = true, Filter = "视频|*.mp4;*.wmv;*.avi;*.mkv;*.mov|所有文件|*.*" };
+                OpenFileDialog dialog = new OpenFileDialog { Multiselect = true, Filter = "视频|*.mp4;*.wmv;*.avi;*.mkv;*.mov|所有文件|*.*" };
                 if (dialog.ShowDialog() != true)
                 {
                     return;
@@ -168,7 +230,7 @@ namespace rWallpaper.ViewModels
             }
         }
 
-        //sender为0是上一个，为1是下一个，为MediaElement时是视频播放结束，播放下一个
+        //sender为0是上一个，为1是下一个，为MediaElement时是视频播放结束，播放下一个（随机播放时随机选一个）
         public void MediaElement_MediaEnded(object sender, RoutedEventArgs e)
         {
             int count = media.playList.Count;
@@ -180,7 +242,7 @@ namespace rWallpaper.ViewModels
                 }
                 else
                 {
-                    Play((media.current + 1) % count);
+                    Play(setting.isRandomPlay ? random.Next(count) : (media.current + 1) % count);
                 }
             }
         }
