@@ -1,5 +1,6 @@
 using System;
 using System.Windows;
+using rWallpaper.Win32Api;
 
 namespace rWallpaper
 {
@@ -11,7 +12,23 @@ namespace rWallpaper
         [STAThread]
         public static void Main(string[] args)
         {
-            new App { ShutdownMode = ShutdownMode.OnMainWindowClose }.Run(new Views.MainWindow());
+            //已经在运行时，把命令交给它后结束
+            IntPtr running = Desktop.FindWindow(null, "rWallpaper");
+            if (running != IntPtr.Zero)
+            {
+                if (args.Length > 0)
+                {
+                    Message.SendText(running, string.Join("\n", args));
+                }
+                return;
+            }
+            App app = new App { ShutdownMode = ShutdownMode.OnMainWindowClose };
+            Views.MainWindow window = new Views.MainWindow();
+            if (args.Length > 0)
+            {
+                window.Loaded += delegate { window.vm.Command(args); };
+            }
+            app.Run(window);
         }
     }
 }

@@ -60,6 +60,14 @@ namespace rWallpaper.Models
             get { return _multiScreenIndex; }
         }
 
+        //右键菜单
+        private bool _isContextMenu;
+        public bool isContextMenu
+        {
+            set { _isContextMenu = value; RaisePropertyChanged("isContextMenu"); }
+            get { return _isContextMenu; }
+        }
+
         //播放列表、当前项和音量
         public Media media { get; set; }
 

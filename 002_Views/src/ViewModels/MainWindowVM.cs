@@ -49,7 +49,7 @@ namespace rWallpaper.ViewModels
         //创建壁纸窗口，挂上主窗口的消息，开始播放
         public void Init(IntPtr handle)
         {
-            mediaElement = new MediaElement { LoadedBehavior = MediaState.Manual, UnloadedBehavior = MediaState.Manual };
+            mediaElement = new MediaElement { LoadedBehavior = MediaState.Manual };
             mediaElement.MediaEnded += MediaElement_MediaEnded;
             mediaElement.SetBinding(MediaElement.VolumeProperty, new Binding("volumn") { Source = media });
             wallpaper = new Window { WindowStyle = WindowStyle.None, ResizeMode = ResizeMode.NoResize, ShowInTaskbar = false, Background = Brushes.Black, Content = mediaElement };
@@ -115,6 +115,16 @@ namespace rWallpaper.ViewModels
                     }
                     run.Close();
                     break;
+                case "isContextMenu":
+                    //以管理员身份运行MyContextMenu.exe，用户拒绝时继续运行
+                    try
+                    {
+                        Process.Start(new ProcessStartInfo(Forms.Application.StartupPath + "\\MyContextMenu.exe", setting.isContextMenu.ToString()) { Verb = "runas" });
+                    }
+                    catch (Win32Exception)
+                    {
+                    }
+                    break;
             }
         }
 
@@ -140,21 +150,37 @@ namespace rWallpaper.ViewModels
             }
         }
 
-        //主窗口的消息：热键
+        //主窗口的消息：热键，另一个rWallpaper传来的命令
         IntPtr WndProc(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
         {
             if (msg == Message.WM_HOTKEY)
             {
                 Command(wParam.ToInt32(), null);
             }
+            else
+                if (msg == Message.WM_COPYDATA)
+                {
+                    Command(Message.ReadText(lParam).Split('\n'));
+                }
             return IntPtr.Zero;
         }
 
-        //执行命令，id是右键菜单命令的末位：1开始，2暂停，4上一个，5下一个
+        //执行右键菜单的命令："777770" "文件"添加，"777771"开始，"777772"暂停，"777774"上一个，"777775"下一个
+        public void Command(string[] args)
+        {
+            int code;
+            int.TryParse(args[0], out code);
+            Command(code - 777770, args.Length > 1 ? args[1] : null);
+        }
+
+        //执行命令，id是右键菜单命令的末位：0添加，1开始，2暂停，4上一个，5下一个
         public void Command(int id, string path)
         {
             switch (id)
             {
+                case 0:
+                    Add(path);
+                    break;
                 case 1:
                     Start(null);
                     break;
