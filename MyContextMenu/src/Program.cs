@@ -41,10 +41,10 @@ namespace MyContextMenu
                 registry_0 = Registry.ClassesRoot.OpenSubKey(ri, true);
                 if (registry_0 != null)
                 {
-                    RegistryKey newSubReg_0 = registry_0.CreateSubKey("rWallpaper");
-                    newSubReg_0.SetValue("MUIVerb", "rWallpaper");
-                    newSubReg_0.SetValue("SubCommands", subCommands0);
-                    newSubReg_0.Close();
+                    RegistryKey menuKey = registry_0.CreateSubKey("rWallpaper");
+                    menuKey.SetValue("MUIVerb", "rWallpaper");
+                    menuKey.SetValue("SubCommands", subCommands0);
+                    menuKey.Close();
                     registry_0.Close();
                 }
             }
@@ -53,29 +53,29 @@ namespace MyContextMenu
                 registry_0 = Registry.ClassesRoot.OpenSubKey(ri, true);
                 if (registry_0 != null)
                 {
-                    RegistryKey newSubReg_0 = registry_0.CreateSubKey("rWallpaper");
-                    newSubReg_0.SetValue("MUIVerb", "rWallpaper");
-                    newSubReg_0.SetValue("SubCommands", subCommands1);
-                    newSubReg_0.Close();
+                    RegistryKey menuKey = registry_0.CreateSubKey("rWallpaper");
+                    menuKey.SetValue("MUIVerb", "rWallpaper");
+                    menuKey.SetValue("SubCommands", subCommands1);
+                    menuKey.Close();
                     registry_0.Close();
                 }
             }
 
-            string[] keyList_0 = new string[] { "start", "pause", "prev", "next", "add" };
-            string[] valueList_0 = new string[] { "开始", "暂停", "上一个", "下一个", "添加到..." };
-            string[] valueList_1 = new string[] { "\"777771\"", "\"777772\"", "\"777774\"", "\"777775\"", "\"777770\" \"%1\"" };
-            for (int i = 0; i < keyList_0.Length; i++)
+            string[] verbs = new string[] { "start", "pause", "prev", "next", "add" };
+            string[] captions = new string[] { "开始", "暂停", "上一个", "下一个", "添加到..." };
+            string[] arguments = new string[] { "\"777771\"", "\"777772\"", "\"777774\"", "\"777775\"", "\"777770\" \"%1\"" };
+            for (int i = 0; i < verbs.Length; i++)
             {
                 registry_0 = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Explorer\CommandStore\shell", true);
                 if (registry_0 != null)
                 {
-                    RegistryKey newSubReg_0 = registry_0.CreateSubKey("rWallpaper_" + keyList_0[i]);
-                    newSubReg_0.SetValue("MUIVerb", valueList_0[i]);
-                    RegistryKey newSubReg_1 = newSubReg_0.CreateSubKey("command");
-                    newSubReg_1.SetValue("", $"\"{startUpPath + "\\rWallpaper.exe"}\" {valueList_1[i]}");
+                    RegistryKey menuKey = registry_0.CreateSubKey("rWallpaper_" + verbs[i]);
+                    menuKey.SetValue("MUIVerb", captions[i]);
+                    RegistryKey commandKey = menuKey.CreateSubKey("command");
+                    commandKey.SetValue("", $"\"{startUpPath + "\\rWallpaper.exe"}\" {arguments[i]}");
                     registry_0.Close();
-                    newSubReg_0.Close();
-                    newSubReg_1.Close();
+                    menuKey.Close();
+                    commandKey.Close();
                 }
             }
         }
@@ -105,8 +105,8 @@ namespace MyContextMenu
             registry_0 = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Explorer\CommandStore\shell", true);
             if (registry_0 != null)
             {
-                string[] tempList_0 = new string[] { "start", "pause", "prev", "next", "add" };
-                foreach (string ri in tempList_0)
+                string[] verbs = new string[] { "start", "pause", "prev", "next", "add" };
+                foreach (string ri in verbs)
                 {
                     try
                     {

@@ -86,7 +86,7 @@ namespace rWallpaper.Views
 
             System.Windows.Forms.MenuItem m2Pre = new System.Windows.Forms.MenuItem("上一个");
             m2Pre.Click += Notifyicon_PrevClick;
-            System.Windows.Forms.MenuItem m2Next = new System.Windows.Forms.MenuItem("下一个") { };
+            System.Windows.Forms.MenuItem m2Next = new System.Windows.Forms.MenuItem("下一个");
             m2Next.Click += Notifyicon_NextClick;
             System.Windows.Forms.MenuItem m2Start = new System.Windows.Forms.MenuItem("开始");
             m2Start.Click += Notifyicon_StartClick;
